@@ -135,7 +135,7 @@ namespace Tutorial.Web.Services.ExWareHousingService
         public Task<ExWareHousingOrder> GetByIdAsync(int id)
         {
             // Returns null when no order has this id.
-            return _context.ExWareHousingOrder.FindAsync(id);
+            return _context.ExWareHousingOrder.FindAsync(id).AsTask();
         }
 
         public async Task<ExWareHousingList> GetDetailByIdAsync(int id)

@@ -92,7 +92,7 @@ namespace Tutorial.Web.Services.PartyOrderService
         public Task<PartyOrder> GetByIdAsync(int id)
         {
             // FindAsync returns null when no order has this id.
-            return _context.PartyOrder.FindAsync(id);
+            return _context.PartyOrder.FindAsync(id).AsTask();
         }
 
         public async Task<PartyOrderList> GetDetailByIdAsync(int id)

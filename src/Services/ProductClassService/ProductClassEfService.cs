@@ -7,7 +7,6 @@ using Tutorial.Web.Models;
 using Microsoft.EntityFrameworkCore;
 using Tutorial.Web.ViewModels.ProductClass;
 using Microsoft.AspNetCore.Mvc;
-using Tutorial.Web.ViewModels.Product;
 
 
 namespace Tutorial.Web.Services.ProductClassService
@@ -39,7 +38,7 @@ namespace Tutorial.Web.Services.ProductClassService
 
         public Task<Data.ProductClass> GetByIdAsync(int id)
         {
-            return _context.ProductClass.FindAsync(id);
+            return _context.ProductClass.FindAsync(id).AsTask();
         }
 
         /// <summary>

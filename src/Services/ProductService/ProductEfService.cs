@@ -85,7 +85,7 @@ namespace Tutorial.Web.Services.ProductService
 		/// </summary>
 		public Task<Product> GetByIdAsync(int id)
 		{
-			return _context.Product.FindAsync(id);
+			return _context.Product.FindAsync(id).AsTask();
 		}
 		/// <summary>
 		///〖条件查询〗
@@ -100,21 +100,25 @@ namespace Tutorial.Web.Services.ProductService
 			{
 				keys = "";
 			}
-			// The inner join leaves out products without a WareHouse row, and only one class is
-			// matched.
-			var list = await Task.Run(() => _context.Product.Join(_context.WareHouse, a => a.Id, b => b.ProductId, (a, b) => new { a, b })
-					.JoinClass(_context).Where(x => x.class1.Id == classId)
+			// The inner join leaves out products without a WareHouse row; classId 0 matches every
+			// class.
+			var list = await Task.Run(() => new GetAllList { ClassId = classId, Keys = keys, Page = page, Size = size,
+				Lists = _context.Product.Join(_context.WareHouse, a => a.Id, b => b.ProductId, (a, b) => new { a, b })
+					.Join(_context.ProductClass, x => x.a.ClassId, class1 => class1.Id, (x, class1) => new { x.a, x.b, class1 })
+					.Where(x => classId == 0 || x.class1.Id == classId)
 					.OrderByDescending(x => x.a.Id)
 					.Where(x => x.a.FirstName.Contains(keys) || x.a.LastName.Contains(keys))
-					.Skip((page - 1) * size).Take(size).Select(x => new GetAllList
+					.Skip((page - 1) * size).Take(size).Select(x => new Models.ProductList
 					{
 						Id = x.a.Id,
 						FirstName = x.a.FirstName,
 						LastName = x.a.LastName,
 						UnitName = x.a.UnitName,
-						Quantity = x.b.Quantity,
+						WareHouseQty = x.b.Quantity,
 						ClassName = x.class1.Name,
-					}).FirstOrDefault());
+						Memo = x.a.Memo,
+						CreateTime = x.a.CreateTime
+					}).AsEnumerable() });
 			return list;
 		}
 		/// <summary>

@@ -107,21 +107,39 @@ namespace Tutorial.Web.Services.WareHousingService
 			{
 				keys = "";
 			}
-			// GetStateText is a local C# method, so EF Core cannot translate this filter to SQL
-			// and evaluates it on the client.
-			var list = await Task.Run(() => _context.WareHousingOrder.Where(x => x.CreateTime >= beginDate && x.CreateTime <= endDate)
-													.Where(x => x.SystemCode.Contains(keys) || GetStateText(x.State).Contains(keys))
-													.OrderByDescending(x => x.Id)
-													.Skip((page - 1) * size).Take(size).Select(x => new GetAllList
-													{
-														Id = x.Id,
-														SystemCode = x.SystemCode,
-														CreateTime = x.CreateTime.ToString("yyyy-MM-dd"),
-														CreateName = x.CreateName,
-														State = x.State,
-														StateText = GetStateText(x.State)
-													}).FirstOrDefault());
+			// GetStateText is a local C# method that EF Core cannot translate to SQL, so the keys
+			// filter runs on the client. An order whose party order is gone stays listed.
+			var list = await Task.Run(() => new GetAllList { BeginDate = beginDate, EndDate = endDate, Keys = keys, Page = page, Size = size,
+				Lists = ListQuery(_context.WareHousingOrder.Where(x => x.CreateTime >= beginDate && x.CreateTime <= endDate))
+						.AsEnumerable()
+						.Where(x => x.SysCode.Contains(keys) || GetStateText(x.State).Contains(keys))
+						.OrderByDescending(x => x.Id)
+						.Skip((page - 1) * size).Take(size) });
 			return list;
+		}
+
+		/// <summary>
+		/// The orders' rows with their party order's codes and company name; an order whose
+		/// party order is gone keeps its row.
+		/// </summary>
+		private IQueryable<WareHousingList> ListQuery(IQueryable<WareHousingOrder> orders)
+		{
+			return from a in orders
+				   join p in _context.PartyOrder on a.PartyOrderId equals p.Id into ps
+				   from p in ps.DefaultIfEmpty()
+				   join c in _context.Company on p.CompanyId equals c.Id into cs
+				   from c in cs.DefaultIfEmpty()
+				   select new WareHousingList
+				   {
+					   Id = a.Id,
+					   SysCode = a.SystemCode,
+					   Code = p.Code,
+					   FrameCode = p.FrameCode,
+					   CompanyName = c.Name,
+					   State = a.State,
+					   CreateTime = a.CreateTime.ToString("yyyy-MM-dd"),
+					   CreateName = a.CreateName
+				   };
 		}
 
 		#region 转化方法
@@ -142,7 +160,7 @@ namespace Tutorial.Web.Services.WareHousingService
 		/// <param name="id">候入Id</param>
 		public Task<WareHousingOrder> GetByIdAsync(int id)
 		{
-			return _context.WareHousingOrder.FindAsync(id);
+			return _context.WareHousingOrder.FindAsync(id).AsTask();
 		}
 		/// <summary>
 		///〖明细查看〗
@@ -150,23 +168,8 @@ namespace Tutorial.Web.Services.WareHousingService
 		/// <param name="id">候入Id</param>
 		public async Task<WareHousingList> GetDetailByIdAsync(int id)
 		{
-			// Lines whose product no longer exists drop out of the inner join.
-			var model = new WareHousingList
-			{
-				Id = id,
-				Lists = await (from a in _context.WareHousingOrderB
-							   join b in _context.Product
-							   on a.ProductId equals b.Id
-							   where a.Pid == id
-							   select new WareHousingOrderBList
-							   {
-								   ProductId = a.ProductId,
-								   Quantity = a.Quantity,
-								   Name = b.FirstName + b.LastName,
-								   Type = a.Type == 0 ? "订单货品" : "新增货品"
-							   }).ToListAsync()
-			};
-			return model;
+			// The order's header; null for an unknown id.
+			return await ListQuery(_context.WareHousingOrder.Where(x => x.Id == id)).FirstOrDefaultAsync();
 		}
 
 		/// <summary>

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using Tutorial.Web.Models;
+
+namespace Tutorial.Web.ViewModels.PartyOrder
+{
+    /// <summary>
+    /// One page of the party order list and the search that made it.
+    /// </summary>
+    public class GetAllList
+    {
+        public IEnumerable<PartyOrderList> Lists { get; set; }
+        public DateTime BeginDate { get; set; }
+        public DateTime EndDate { get; set; }
+        public string Keys { get; set; }
+        public int Page { get; set; }
+        public int Size { get; set; }
+    }
+}
