@@ -65,8 +65,7 @@ namespace Tutorial.Web.Services.CompanyService
             GetAllList s = await Task.Run(() =>
             {
 
-                // Page and size are only copied back to the caller here; the query itself neither
-                // skips nor takes rows.
+                // Rows are ordered by id and paged; page and size are copied back to the caller.
                 GetAllList t = new GetAllList
                 {
                     Keys = keys,
@@ -80,6 +79,9 @@ namespace Tutorial.Web.Services.CompanyService
                             Name = x.Name,
                             Memo = x.Memo
                         })
+                        .OrderBy(x => x.Id)
+                        .Skip((page - 1) * size)
+                        .Take(size)
                         .AsEnumerable(),
                 };
 
