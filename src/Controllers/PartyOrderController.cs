@@ -37,8 +37,13 @@ namespace Tutorial.Web.Controllers
             modle.CompanyLists = await _service2.CompanyList();
             return View("Create", modle);
         }
-        public IActionResult Delete(int id)
+        public async Task<IActionResult> Delete(int id)
         {
+            var model = await _service.GetByIdAsync(id);
+            if (model != null)
+            {
+                await _service.Delete(model);
+            }
             return RedirectToAction("Index");
         }
         public async Task<IActionResult> Create(ViewModels.PartyOrder.CreateParam param)
