@@ -23,9 +23,9 @@ namespace Tutorial.Web.Services.WareHouseService
 			// The lock is static, so it serialises stock updates only within this process.
 			lock (WarehouseLock)
 			{
-				// param is joined as an in-memory list; products with no WareHouse row are skipped
-				// and get no stock.
-				var query = _context.WareHouse.Join(param, a => a.ProductId, b => b.ProductId, (a, b) => new WareHouse
+				// The untracked stock rows are joined with param on the client; products with no
+				// WareHouse row are skipped and get no stock.
+				var query = _context.WareHouse.AsNoTracking().AsEnumerable().Join(param, a => a.ProductId, b => b.ProductId, (a, b) => new WareHouse
 				{
 					Id = a.Id,
 					ProductId = a.ProductId,
