@@ -1,3 +1,4 @@
+using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Tutorial.Web.Services.ExWareHousingService;
 using Xunit;
@@ -30,6 +31,9 @@ namespace Tutorial.Web.Tests
 
             Assert.Equal("3", await client.Answer("/ExWareHousing/Create", ("Memo", "empty")));
             Assert.Equal("2", await client.Answer("/ExWareHousing/Create", Browser.Lines((chair, -1, 0))));
+            await _factory.RefuseAsync("INSERT", "ExWareHousingOrderB", "CAST(NEW.Quantity AS REAL) = 13");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.Post("/ExWareHousing/Create", Browser.Lines((chair, 13, 0)).Append(("Memo", "refused")).ToArray())).StatusCode);
+            Assert.DoesNotContain("refused", await client.Text("/ExWareHousing"));
         }
 
         [Fact]
@@ -42,12 +46,18 @@ namespace Tutorial.Web.Tests
             Assert.Equal("1", await client.Answer("/ExWareHousing/Create", Browser.Lines((stool, 3, 0), (stool, 1, 0))));
             var id = Browser.Id(await client.Text("/ExWareHousing"), "/ExWareHousing/Detail/");
 
-            await client.GetAsync($"/ExWareHousing/Confirm/{id}");
+            await Task.WhenAll(client.GetAsync($"/ExWareHousing/Confirm/{id}"), client.GetAsync($"/ExWareHousing/Confirm/{id}"));
             Assert.Equal(6m, await client.StockAsync("Stool"));
             await client.GetAsync($"/ExWareHousing/Confirm/{id}");
             Assert.Equal(6m, await client.StockAsync("Stool"));
             using var scope = _factory.Services.CreateScope();
             Assert.Equal(1, (await scope.ServiceProvider.GetRequiredService<IExWareHousingService>().GetByIdAsync(id)).State);
+
+            await _factory.RefuseAsync("UPDATE", "WareHouse", "CAST(NEW.Quantity AS REAL) < 0");
+            Assert.Equal("1", await client.Answer("/ExWareHousing/Create", Browser.Lines((stool, 7, 0))));
+            id = Browser.Id(await client.Text("/ExWareHousing"), "/ExWareHousing/Detail/");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.GetAsync($"/ExWareHousing/Confirm/{id}")).StatusCode);
+            Assert.Equal(6m, await client.StockAsync("Stool"));
         }
     }
 }

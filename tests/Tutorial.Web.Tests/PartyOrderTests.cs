@@ -1,3 +1,4 @@
+using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Tutorial.Web.Data;
 using Tutorial.Web.Services.PartyOrderService;
@@ -40,6 +41,8 @@ namespace Tutorial.Web.Tests
             Assert.Equal("2", await client.Answer("/PartyOrder/Create", Browser.Lines((cable, 1, 0)).Append(("Code", " ")).ToArray()));
             Assert.Equal("3", await client.Answer("/PartyOrder/Create", order.Concat(Browser.Lines((cable, 1, 0), (plug, 0, 0))).ToArray()));
             Assert.Equal("4", await client.Answer("/PartyOrder/Create", order));
+            await _factory.RefuseAsync("INSERT", "PartyOrderB", "CAST(NEW.Quantity AS REAL) = 13");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.Post("/PartyOrder/Create", order.Concat(Browser.Lines((cable, 13, 0))).ToArray())).StatusCode);
             Assert.Equal(stored, (await client.Json("/PartyOrder/GetPartyOrderList?size=100")).GetArrayLength());
         }
 

@@ -1,3 +1,4 @@
+using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Tutorial.Web.Services.ProductService;
 using Xunit;
@@ -58,6 +59,10 @@ namespace Tutorial.Web.Tests
             var left = await client.Text("/Product");
             Assert.Contains("Nail", left);
             Assert.DoesNotContain("Screw", left);
+
+            await _factory.RefuseAsync("INSERT", "WareHouse", "(SELECT FirstName FROM Product WHERE Id = NEW.ProductId) = 'Rivet'");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.Post("/Product/Create", ("FirstName", "Rivet"), ("ClassId", $"{bolts}"))).StatusCode);
+            Assert.Equal(0, (await client.Json("/Product/GetProductList?keys=Rivet")).GetArrayLength());
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Tutorial.Web.Services.WareHousingService;
 using Xunit;
@@ -33,6 +34,9 @@ namespace Tutorial.Web.Tests
 
             Assert.Equal("3", await client.Answer("/WareHousing/Create", ("PartyOrderId", $"{partyOrder}")));
             Assert.Equal("2", await client.Answer("/WareHousing/Create", Browser.Lines((brick, 1, 0), (sand, 0, 1))));
+            await _factory.RefuseAsync("INSERT", "WareHousingOrderB", "CAST(NEW.Quantity AS REAL) = 13");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.Post("/WareHousing/Create", Browser.Lines((sand, 13, 1)))).StatusCode);
+            Assert.Equal(Browser.Id(list, "/WareHousing/Detail/"), Browser.Id(await client.Text("/WareHousing"), "/WareHousing/Detail/"));
         }
 
         [Fact]
@@ -43,12 +47,18 @@ namespace Tutorial.Web.Tests
             Assert.Equal("1", await client.Answer("/WareHousing/Create", Browser.Lines((tile, 4, 1), (tile, 3.5m, 1))));
             var id = Browser.Id(await client.Text("/WareHousing"), "/WareHousing/Detail/");
 
-            await client.GetAsync($"/WareHousing/Confirm/{id}");
+            await Task.WhenAll(client.GetAsync($"/WareHousing/Confirm/{id}"), client.GetAsync($"/WareHousing/Confirm/{id}"));
             Assert.Equal(7.5m, await client.StockAsync("Tile"));
             await client.GetAsync($"/WareHousing/Confirm/{id}");
             Assert.Equal(7.5m, await client.StockAsync("Tile"));
             using var scope = _factory.Services.CreateScope();
             Assert.Equal(1, (await scope.ServiceProvider.GetRequiredService<IWareHousingService>().GetByIdAsync(id)).State);
+
+            await _factory.RefuseAsync("UPDATE", "WareHouse", "CAST(NEW.Quantity AS REAL) > 1000");
+            Assert.Equal("1", await client.Answer("/WareHousing/Create", Browser.Lines((tile, 5000, 1))));
+            id = Browser.Id(await client.Text("/WareHousing"), "/WareHousing/Detail/");
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.GetAsync($"/WareHousing/Confirm/{id}")).StatusCode);
+            Assert.Equal(7.5m, await client.StockAsync("Tile"));
         }
     }
 }

@@ -3,6 +3,9 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Tutorial.Web.Data;
 using Xunit;
 
 namespace Tutorial.Web.Tests
@@ -30,6 +33,14 @@ namespace Tutorial.Web.Tests
                 ("Input.Email", email), ("Input.Password", "Passw0rd!"), ("Input.ConfirmPassword", "Passw0rd!"));
             Assert.Equal(HttpStatusCode.Redirect, answer.StatusCode);
             return client;
+        }
+
+        /// <summary>Makes the database refuse a change of a table's rows, as a failing constraint would.</summary>
+        public async Task RefuseAsync(string change, string table, string when)
+        {
+            using var scope = Services.CreateScope();
+            await scope.ServiceProvider.GetRequiredService<DataContext>().Database.ExecuteSqlRawAsync(
+                $"CREATE TRIGGER Refuse{change}{table} BEFORE {change} ON {table} WHEN {when} BEGIN SELECT RAISE(ABORT, 'refused'); END");
         }
 
         public static (string, string) Token(string page) =>

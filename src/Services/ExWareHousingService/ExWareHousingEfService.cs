@@ -57,6 +57,7 @@ namespace Tutorial.Web.Services.ExWareHousingService
                 catch (Exception e)
                 {
                     tran.Rollback();
+                    throw;
                 }
             }
         }
@@ -116,16 +117,19 @@ namespace Tutorial.Web.Services.ExWareHousingService
                         try
                         {
                             // Persists the state change in the same transaction as the stock
-                            // update, so a failure rolls both back.
-                            await _context.SaveChangesAsync();
-
-                            _service.UpdateWareHouse(list);
+                            // update, so a failure rolls both back. The state only moves from 0,
+                            // so of two confirmations at once only one deducts the stock.
+                            if (await _context.ExWareHousingOrder.Where(x => x.Id == id && x.State == 0).ExecuteUpdateAsync(s => s.SetProperty(x => x.State, 1)) == 1)
+                            {
+                                _service.UpdateWareHouse(list);
+                            }
 
                             tran.Commit();
                         }
                         catch (Exception e)
                         {
                             tran.Rollback();
+                            throw;
                         }
                     }
                 }

@@ -49,13 +49,14 @@ namespace Tutorial.Web.Services.PartyOrderService
                         }).ToList());
                     await _context.SaveChangesAsync();
                     // The transaction is committed only after both saves succeed. Any exception
-                    // rolls back the header and its lines together and is not passed on to the
+                    // rolls back the header and its lines together and is passed on to the
                     // caller.
                     trs.Commit();
                 }
                 catch(Exception)
                 {
                     trs.Rollback();
+                    throw;
                 }
             }
            

@@ -59,9 +59,10 @@ namespace Tutorial.Web.Services.ProductService
 				}
 				catch (Exception e)
 				{
-					// Errors are swallowed after the rollback, so the caller cannot tell whether
-					// the product was created.
+					// The error is passed on after the rollback, so the caller sees that the
+					// product was not created.
 					transaction.Rollback();
+					throw;
 				}
 			}
 		}

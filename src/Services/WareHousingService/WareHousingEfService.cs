@@ -86,9 +86,10 @@ namespace Tutorial.Web.Services.WareHousingService
 				}
 				catch (Exception e)
 				{
-					// Any failure rolls back both the order and its lines and is swallowed, so the
-					// caller sees no error.
+					// Any failure rolls back both the order and its lines and is passed on to the
+					// caller.
 					transaction.Rollback();
+					throw;
 				}
 			}
 		}
@@ -196,16 +197,19 @@ namespace Tutorial.Web.Services.WareHousingService
 					try
 					{
 						// Saving State = 1 and the stock update share one transaction, so a failed
-						// stock update also rolls back the state change.
-						await _context.SaveChangesAsync();
-						_service.UpdateWareHouse(list);
+						// stock update also rolls back the state change. The state only moves from
+						// 0, so of two confirmations at once only one adds the stock.
+						if (await _context.WareHousingOrder.Where(x => x.Id == id && x.State == 0).ExecuteUpdateAsync(s => s.SetProperty(x => x.State, 1)) == 1)
+						{
+							_service.UpdateWareHouse(list);
+						}
 						transaction.Commit();
 					}
 					catch (Exception e)
 					{
-						// The failure is swallowed; the tracked model may still show State 1 in
-						// this context.
+						// The failure is passed on to the caller after the rollback.
 						transaction.Rollback();
+						throw;
 					}
 				}
 			}
