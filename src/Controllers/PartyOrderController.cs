@@ -13,13 +13,13 @@ namespace Tutorial.Web.Controllers
     public class PartyOrderController : Controller
     {
         private readonly IPartyOrderService _service;
-        private readonly ICompanyService _service2;
+        private readonly ICompanyService _companyService;
         private readonly UserManager<IdentityUser> _userManager;
-        public PartyOrderController(UserManager<IdentityUser> userManager, IPartyOrderService service,ICompanyService service2)
+        public PartyOrderController(UserManager<IdentityUser> userManager, IPartyOrderService service,ICompanyService companyService)
         {
             _userManager = userManager;
             _service = service;
-            _service2 = service2;
+            _companyService = companyService;
         }
         public async Task<IActionResult> Index(DateTime beginDate, DateTime endDate, string keys, int page = 1, int size = 10)
         {
@@ -33,9 +33,9 @@ namespace Tutorial.Web.Controllers
         }
         public async Task<IActionResult> GoCreate()
         {
-            var modle = new ViewModels.PartyOrder.CreateParam();
-            modle.CompanyLists = await _service2.CompanyList();
-            return View("Create", modle);
+            var model = new ViewModels.PartyOrder.CreateParam();
+            model.CompanyLists = await _companyService.CompanyList();
+            return View("Create", model);
         }
         public async Task<IActionResult> Delete(int id)
         {
@@ -89,7 +89,7 @@ namespace Tutorial.Web.Controllers
                 beginDate = new DateTime(2019, 1, 1);
                 endDate = DateTime.Now.Date;
             }
-            var query = await _service.GetPartyOredrList(beginDate, endDate, keys, page,size);
+            var query = await _service.GetPartyOrderList(beginDate, endDate, keys, page,size);
             return Json(query);
         }
         public async Task<IActionResult> GetPartyOrderProduct(int id) {

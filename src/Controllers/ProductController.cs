@@ -10,12 +10,12 @@ namespace Tutorial.Web.Controllers
     [Authorize]
     public class ProductController : Controller
     {
-        private readonly IProductClassService _service2;
+        private readonly IProductClassService _productClassService;
         private readonly IProductService _service;
-        public ProductController(IProductService service,IProductClassService service2)
+        public ProductController(IProductService service,IProductClassService productClassService)
         {
             _service = service;
-            _service2 = service2;
+            _productClassService = productClassService;
         }
 
         public async Task<IActionResult> Index(int classId,string keys,int page = 1, int size = 10)
@@ -26,9 +26,9 @@ namespace Tutorial.Web.Controllers
 
         public async Task<IActionResult> GoCreate()
         {
-            var modle = new CreateParam();
-            modle.ClassList = await _service2.ClassList();
-            return View("Create", modle);
+            var model = new CreateParam();
+            model.ClassList = await _productClassService.ClassList();
+            return View("Create", model);
         }
         public async Task<IActionResult> Delete(int id)
         {

@@ -25,8 +25,8 @@ namespace Tutorial.Web.Controllers
                 beginDate = new DateTime(2019, 1, 1);
                 endDate = DateTime.Now.Date;
             }
-            var quer = await _service.GetAllAsync(beginDate, endDate, keys, page, size);
-            return View(quer);
+            var query = await _service.GetAllAsync(beginDate, endDate, keys, page, size);
+            return View(query);
         }
 
         public IActionResult GoCreate()

@@ -31,7 +31,7 @@ namespace Tutorial.Web.Services.ExWareHousingService
             {
                 try
                 {
-                    var puo = new ExWareHousingOrder
+                    var model = new ExWareHousingOrder
                     {
                         SystemCode = $"SYS-EW-{DateTime.Now.Year}{DateTime.Now.Month}{DateTime.Now.Day}{_context.ExWareHousingOrder.Count(x => x.CreateTime.Year == DateTime.Now.Year):000}",
                         State = 0,
@@ -39,14 +39,14 @@ namespace Tutorial.Web.Services.ExWareHousingService
                         CreateTime = DateTime.Now.Date,
                         CreateName = createName
                     };
-                    _context.ExWareHousingOrder.Add(puo);
-                    // Saved first so the database assigns puo.Id, which the lines need as their
+                    _context.ExWareHousingOrder.Add(model);
+                    // Saved first so the database assigns model.Id, which the lines need as their
                     // Pid.
                     await _context.SaveChangesAsync();
 
                     _context.ExWareHousingOrderB.AddRange(param.Lists.Select(x => new ExWareHousingOrderB
                     {
-                        Pid = puo.Id,
+                        Pid = model.Id,
                         ProductId = x.ProductId,
                         Quantity = x.Quantity
                     }).ToList());
@@ -94,15 +94,15 @@ namespace Tutorial.Web.Services.ExWareHousingService
 
         public async Task Confirm(int id)
         {
-            var puo = _context.ExWareHousingOrder.FirstOrDefault(x => x.Id == id);
-            if (puo != null)
+            var model = _context.ExWareHousingOrder.FirstOrDefault(x => x.Id == id);
+            if (model != null)
             {
-                if (puo.State == 0)
+                if (model.State == 0)
                 {
                     // Only an order in state 0 is confirmed, so a confirmed order never deducts
                     // stock twice. The new state is written inside the transaction together with
                     // the stock update.
-                    puo.State = 1;
+                    model.State = 1;
 
                     // Quantities are summed per product and negated so the stock update deducts
                     // them. Two lines of one product with 3 and 4 become a single entry with -7.

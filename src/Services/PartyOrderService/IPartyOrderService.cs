@@ -18,6 +18,6 @@ namespace Tutorial.Web.Services.PartyOrderService
         Task Delete(PartyOrder model);
         Task<IEnumerable<PartyOrderDetailB>> Detail(int id);
 
-        Task<IEnumerable<PartyOrderList>> GetPartyOredrList(DateTime beginDate, DateTime endDate, string keys, int page, int size);
+        Task<IEnumerable<PartyOrderList>> GetPartyOrderList(DateTime beginDate, DateTime endDate, string keys, int page, int size);
     }
 }

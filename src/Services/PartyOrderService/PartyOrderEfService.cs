@@ -192,7 +192,7 @@ namespace Tutorial.Web.Services.PartyOrderService
             await _context.SaveChangesAsync();
         }
 
-        public async Task<IEnumerable<PartyOrderList>> GetPartyOredrList(DateTime beginDate, DateTime endDate, string keys, int page, int size)
+        public async Task<IEnumerable<PartyOrderList>> GetPartyOrderList(DateTime beginDate, DateTime endDate, string keys, int page, int size)
         {
             if (string.IsNullOrWhiteSpace(keys))
             {

@@ -105,8 +105,8 @@ namespace Tutorial.Web.Services.ProductService
 			// class.
 			var list = await Task.Run(() => new GetAllList { ClassId = classId, Keys = keys, Page = page, Size = size,
 				Lists = _context.Product.Join(_context.WareHouse, a => a.Id, b => b.ProductId, (a, b) => new { a, b })
-					.Join(_context.ProductClass, x => x.a.ClassId, class1 => class1.Id, (x, class1) => new { x.a, x.b, class1 })
-					.Where(x => classId == 0 || x.class1.Id == classId)
+					.Join(_context.ProductClass, x => x.a.ClassId, productClass => productClass.Id, (x, productClass) => new { x.a, x.b, productClass })
+					.Where(x => classId == 0 || x.productClass.Id == classId)
 					.OrderByDescending(x => x.a.Id)
 					.Where(x => x.a.FirstName.Contains(keys) || x.a.LastName.Contains(keys))
 					.Skip((page - 1) * size).Take(size).Select(x => new Models.ProductList
@@ -116,7 +116,7 @@ namespace Tutorial.Web.Services.ProductService
 						LastName = x.a.LastName,
 						UnitName = x.a.UnitName,
 						WareHouseQty = x.b.Quantity,
-						ClassName = x.class1.Name,
+						ClassName = x.productClass.Name,
 						Memo = x.a.Memo,
 						CreateTime = x.a.CreateTime
 					}).AsEnumerable() });
