@@ -32,9 +32,7 @@ namespace Tutorial.Web.Services.CompanyService
         {
             // Returns the query task without awaiting it; true as soon as one PartyOrder row has
             // this CompanyId, so a delete can be refused.
-            Task<bool> exists = _context.PartyOrder.AnyAsync(x => x.CompanyId == id);
-
-            return exists;
+            return _context.PartyOrder.AnyAsync(x => x.CompanyId == id);
         }
 
         public async Task<IEnumerable<SimpleCompanyList>> CompanyList()
@@ -43,9 +41,7 @@ namespace Tutorial.Web.Services.CompanyService
 
             // The list is built on a worker thread, but rows are only read when the caller
             // enumerates them, still on the shared context.
-            IEnumerable<SimpleCompanyList> s = await Task.Run<IEnumerable<SimpleCompanyList>>(LoadSimpleCompanyList);
-
-            return s;
+            return await Task.Run<IEnumerable<SimpleCompanyList>>(LoadSimpleCompanyList);
         }
 
         public async Task DeleteAsync(Company model)
@@ -62,11 +58,11 @@ namespace Tutorial.Web.Services.CompanyService
             {
                 keys = "";
             }
-            GetAllList s = await Task.Run(() =>
+            return await Task.Run(() =>
             {
 
                 // Rows are ordered by id and paged; page and size are copied back to the caller.
-                GetAllList t = new GetAllList
+                return new GetAllList
                 {
                     Keys = keys,
                     Page = page,
@@ -84,23 +80,14 @@ namespace Tutorial.Web.Services.CompanyService
                         .Take(size)
                         .AsEnumerable(),
                 };
-
-                return t;
-
-
-
             });
-
-            return s;
         }
 
         public async Task<Company> GetByIdAsync(int id)
         {
             // FindAsync first looks in the context's tracked entities and returns null when no
             // company has this id.
-            Company models = await _context.Company.FindAsync(id);
-
-            return models;
+            return await _context.Company.FindAsync(id);
         }
 
         public async Task UpdateAsync(Company model)
@@ -117,15 +104,13 @@ namespace Tutorial.Web.Services.CompanyService
         /// </summary>
         private IEnumerable<SimpleCompanyList> LoadSimpleCompanyList()
         {
-            IEnumerable<SimpleCompanyList> s = _context.Company
-                                         .Select(x => new SimpleCompanyList
-                                         {
-                                             Name = x.Name,
-                                             Id = x.Id,
-                                         })
-                                         .AsEnumerable();
-
-            return s;
+            return _context.Company
+                .Select(x => new SimpleCompanyList
+                {
+                    Name = x.Name,
+                    Id = x.Id,
+                })
+                .AsEnumerable();
         }
 
 
